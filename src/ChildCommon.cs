@@ -124,9 +124,9 @@ internal static class ResourceStringLoader
 	private static System.Collections.Generic.Dictionary<int, string> Cache;
 }
 
-internal static class ResourceTextLoader
+internal static class RegistrationStrings
 {
-	static ResourceTextLoader()
+	static RegistrationStrings()
 	{
 		SyncRoot = new Object();
 	}
