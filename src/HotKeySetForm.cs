@@ -117,14 +117,14 @@ namespace net.zaltaro.common.ui
                 IniProperties.setValue(ResourceStringLoader.GetString(1490880474, 1938818160, 1782604283), ResourceStringLoader.GetString(1296681279, 1938818148, 1782604261), newEvent.Alt ? ResourceStringLoader.GetString(351923635, 1938818456, 1782604275) : ResourceStringLoader.GetString(270692305, 1938818458, 1782604275));
                 IniProperties.setValue(ResourceStringLoader.GetString(1279432922, 1938818454, 1782604283), ResourceStringLoader.GetString(2070569688, 1938818488, 1782604263), newEvent.Control ? ResourceStringLoader.GetString(909173133, 1938818492, 1782604275) : ResourceStringLoader.GetString(793183965, 1938818494, 1782604275));
                 IniProperties.setValue(ResourceStringLoader.GetString(433771923, 1938818474, 1782604283), ResourceStringLoader.GetString(1009114315, 1938818514, 1782604265), newEvent.Shift ? ResourceStringLoader.GetString(1978150351, 1938818518, 1782604275) : ResourceStringLoader.GetString(1025726315, 1938818512, 1782604275));
-                IniProperties.setValue(ResourceStringLoader.GetString(1212216465, 1938818508, 1782604283), ResourceStringLoader.GetString(1074376157, 1938818544, 1782604261), "" + newEvent.KeyValue);
+                IniProperties.setValue(ResourceStringLoader.GetString(1212216465, 1938818508, 1782604283), ResourceStringLoader.GetString(1074376157, 1938818544, 1782604261), "" + (int)newEvent.KeyCode);
                 
                 //设置快捷键
                 uint modKey = (uint)(newEvent.Alt ? 1 : 0) | (uint)(newEvent.Control ? 2 : 0) | (uint)(newEvent.Shift ? 4 : 0);
                 // The modifier bits are Alt 1, Control 2 and Shift 4, so Ctrl+Shift gives 6. These
-                // match the Win32 MOD_ALT, MOD_CONTROL and MOD_SHIFT flags. KeyValue is passed as
-                // the virtual-key code.
-                bool isSuccess = HotKeyUtil.registerHotKeyEx(contrl, modKey, (uint)newEvent.KeyValue);
+                // match the Win32 MOD_ALT, MOD_CONTROL and MOD_SHIFT flags. KeyCode is passed as the
+                // virtual-key code: Mono's KeyValue keeps the modifier bits as well.
+                bool isSuccess = HotKeyUtil.registerHotKeyEx(contrl, modKey, (uint)newEvent.KeyCode);
                 if(isSuccess)
                 {
                     MessageBox.Show(ResourceStringLoader.GetString(650024197, 1938818542, 1782604283));
@@ -189,9 +189,9 @@ namespace net.zaltaro.common.ui
                 content += e.Shift ? ResourceStringLoader.GetString(1793202080, 1938818238, 1782604257) : ResourceStringLoader.GetString(1710773313, 1938818190, 1782604273);
                 // The modifier keys themselves (Shift 16, Control 17, Alt 18) are below 48, so
                 // pressing only modifiers shows just the prefixes.
-                if ((int)e.KeyValue >= (int)Keys.D0)
+                if ((int)e.KeyCode >= (int)Keys.D0)
                 {
-                    content += ((Keys)e.KeyValue).ToString().ToUpper();
+                    content += e.KeyCode.ToString().ToUpper();
                 }
                 
                 this.textBox1.Text = content;
