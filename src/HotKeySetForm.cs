@@ -99,7 +99,7 @@ namespace net.zaltaro.common.ui
 
         /// <summary>
         /// The settings are written before registration, so the saved values stay even when
-        /// registration fails. Any exception is swallowed without a message.
+        /// registration fails. Any exception is shown in a message box.
         /// </summary>
         private void OK_Click(Object sender, EventArgs e)
         {
@@ -134,8 +134,9 @@ namespace net.zaltaro.common.ui
                     MessageBox.Show(ResourceStringLoader.GetString(1199302586, 1938818532, 1782604283));
                 }
             }
-            catch{
-
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -155,11 +156,11 @@ namespace net.zaltaro.common.ui
                 String preShortcutIndicate = isAlt == ResourceStringLoader.GetString(2134260743, 1938818110, 1782604275) ? ResourceStringLoader.GetString(97715614, 1938818090, 1782604285) : ResourceStringLoader.GetString(762423212, 1938818110, 1782604273);
                 preShortcutIndicate += isControl == ResourceStringLoader.GetString(785367577, 1938818088, 1782604275) ? ResourceStringLoader.GetString(144616064, 1938818138, 1782604287) : ResourceStringLoader.GetString(347545895, 1938818088, 1782604273);
                 preShortcutIndicate += isShift == ResourceStringLoader.GetString(427782209, 1938818136, 1782604275) ? ResourceStringLoader.GetString(448635571, 1938818120, 1782604257) : ResourceStringLoader.GetString(477584698, 1938818136, 1782604273);
-                // Only codes at or above Keys.D0 (48) add a character. For example, code 65 is
-                // shown as "A".
+                // Only codes at or above Keys.D0 (48) add the key's name, as the key-down handler
+                // shows it. For example, code 65 is shown as "A" and code 112 as "F1".
                 if (Int32.Parse(keyCode) >= (int)Keys.D0)
                 {
-                    preShortcutIndicate += ((char)Int32.Parse(keyCode)).ToString().ToUpper();
+                    preShortcutIndicate += ((Keys)Int32.Parse(keyCode)).ToString().ToUpper();
                 }
                 
                 this.textBox1.Text = preShortcutIndicate;
