@@ -13,11 +13,11 @@ namespace net.zaltaro.common.ui
     /// </summary>
     public class HotKeySetForm : Form
     {
-    public HotKeySetForm(Control contrl)
+    public HotKeySetForm(Control control)
     {
-      this.contrl = contrl;
+      this.control = control;
       // With a null control, the hotkey is bound to the dialog itself.
-      if (contrl == null) this.contrl = this;
+      if (control == null) this.control = this;
       InitializeComponent();
     }
 
@@ -32,7 +32,7 @@ namespace net.zaltaro.common.ui
 
         private void InitializeComponent()
         {
-            ComponentResourceManager HotKeySetForm_ = new ComponentResourceManager(typeof(HotKeySetForm));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(HotKeySetForm));
             this.groupBox1 = new GroupBox();
             this.button1 = new Button();
             this.textBox1 = new TextBox();
@@ -76,13 +76,13 @@ namespace net.zaltaro.common.ui
             this.ClientSize = new System.Drawing.Size(235, 123);
             this.Controls.Add(this.groupBox1);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.Icon = ((Icon)(HotKeySetForm_.GetObject(ResourceStringLoader.GetString(637403267, 1938818374, 1782604261))));
+            this.Icon = ((Icon)(resources.GetObject(ResourceStringLoader.GetString(637403267, 1938818374, 1782604261))));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = ResourceStringLoader.GetString(508673532, 1938818412, 1782604267);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = ResourceStringLoader.GetString(1804101694, 1938818404, 1782604281);
-            this.Load += this.Form1_Load;
+            this.Load += this.HotKeySetForm_Load;
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.ResumeLayout(false);
@@ -95,7 +95,7 @@ namespace net.zaltaro.common.ui
         //最新的按键事件
         private KeyEventArgs newEvent;
         //快捷键绑定的控件
-        private Control contrl;
+        private Control control;
 
         /// <summary>
         /// The settings are written before registration, so the saved values stay even when
@@ -124,7 +124,7 @@ namespace net.zaltaro.common.ui
                 // The modifier bits are Alt 1, Control 2 and Shift 4, so Ctrl+Shift gives 6. These
                 // match the Win32 MOD_ALT, MOD_CONTROL and MOD_SHIFT flags. KeyCode is passed as the
                 // virtual-key code: Mono's KeyValue keeps the modifier bits as well.
-                bool isSuccess = HotKeyUtil.registerHotKeyEx(contrl, modKey, (uint)newEvent.KeyCode);
+                bool isSuccess = HotKeyUtil.registerHotKeyEx(control, modKey, (uint)newEvent.KeyCode);
                 if(isSuccess)
                 {
                     MessageBox.Show(ResourceStringLoader.GetString(650024197, 1938818542, 1782604283));
@@ -145,7 +145,7 @@ namespace net.zaltaro.common.ui
         /// The display text is rebuilt from the saved values. A missing or non-numeric key code
         /// makes Int32.Parse throw, and the text box is then left unchanged.
         /// </summary>
-        private void Form1_Load(Object sender, EventArgs e)
+        private void HotKeySetForm_Load(Object sender, EventArgs e)
         {
             try
             {
@@ -190,7 +190,7 @@ namespace net.zaltaro.common.ui
                 content += e.Shift ? ResourceStringLoader.GetString(1793202080, 1938818238, 1782604257) : ResourceStringLoader.GetString(1710773313, 1938818190, 1782604273);
                 // The modifier keys themselves (Shift 16, Control 17, Alt 18) are below 48, so
                 // pressing only modifiers shows just the prefixes.
-                if ((int)e.KeyCode >= (int)Keys.D0)
+                if (e.KeyCode >= Keys.D0)
                 {
                     content += e.KeyCode.ToString().ToUpper();
                 }

@@ -22,7 +22,7 @@ namespace net.zaltaro.common.ui
         /// Registers the saved hotkey on the control. Returns false, registering nothing, where no
         /// key code is saved or it is not a number.
         /// </summary>
-        public static bool registerHotKey(Control contrl)
+        public static bool registerHotKey(Control control)
         {
             String isAlt = IniProperties.getValue(ResourceStringLoader.GetString(509655153, 1938818228, 1782604283), ResourceStringLoader.GetString(262891344, 1938818264, 1782604261));
             String isControl = IniProperties.getValue(ResourceStringLoader.GetString(1574096998, 1938818262, 1782604283), ResourceStringLoader.GetString(1458679173, 1938818296, 1782604263));
@@ -33,17 +33,17 @@ namespace net.zaltaro.common.ui
             uint modKey = (uint)(isAlt == ResourceStringLoader.GetString(2134260743, 1938818110, 1782604275) ? 1 : 0)
                 | (uint)(isControl == ResourceStringLoader.GetString(785367577, 1938818088, 1782604275) ? 2 : 0)
                 | (uint)(isShift == ResourceStringLoader.GetString(427782209, 1938818136, 1782604275) ? 4 : 0);
-            return registerHotKeyEx(contrl, modKey, keyValue);
+            return registerHotKeyEx(control, modKey, keyValue);
         }
 
         /// <summary>
         /// Replaces the control's hotkey with modKey (MOD_ALT 1, MOD_CONTROL 2, MOD_SHIFT 4) and the
         /// virtual-key code. Returns false where the combination is taken.
         /// </summary>
-        public static bool registerHotKeyEx(Control contrl, uint modKey, uint keyCode)
+        public static bool registerHotKeyEx(Control control, uint modKey, uint keyCode)
         {
-            UnregisterHotKey(contrl.Handle, HOTKEY_ID);
-            return RegisterHotKey(contrl.Handle, HOTKEY_ID, modKey, keyCode);
+            UnregisterHotKey(control.Handle, HOTKEY_ID);
+            return RegisterHotKey(control.Handle, HOTKEY_ID, modKey, keyCode);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace net.zaltaro.common.ui.Tests
             Assert.Equal("", textBox(empty).Text);
             empty.Close();
 
-            // Saved under the names, and with the values, that Form1_Load reads: Alt and Shift with A.
+            // Saved under the names, and with the values, that HotKeySetForm_Load reads: Alt and Shift with A.
             IniProperties.setValue(ResourceStringLoader.GetString(509655153, 1938818228, 1782604283), ResourceStringLoader.GetString(262891344, 1938818264, 1782604261), ResourceStringLoader.GetString(2134260743, 1938818110, 1782604275));
             IniProperties.setValue(ResourceStringLoader.GetString(1341050852, 1938818294, 1782604283), ResourceStringLoader.GetString(1422086590, 1938818078, 1782604265), ResourceStringLoader.GetString(427782209, 1938818136, 1782604275));
             IniProperties.setValue(ResourceStringLoader.GetString(376617233, 1938818068, 1782604283), ResourceStringLoader.GetString(1611280949, 1938818104, 1782604261), "" + (int)Keys.A);
