@@ -65,9 +65,9 @@ namespace net.zaltaro.common.ui
             byte[] PublicKeyToken = assembly.GetName().GetPublicKeyToken();
             if ( (PublicKeyToken != null) && (PublicKeyToken.Length == 8) )
             {
-                int temp1 = BitConverter.ToInt32(PublicKeyToken, 0);
-                int temp2 = BitConverter.ToInt32(PublicKeyToken, 4);
-                RT_Start ^= (temp1 ^ temp2);
+                int low = BitConverter.ToInt32(PublicKeyToken, 0);
+                int high = BitConverter.ToInt32(PublicKeyToken, 4);
+                RT_Start ^= (low ^ high);
             }
             else
             {
@@ -82,31 +82,31 @@ namespace net.zaltaro.common.ui
 
             // A negative RT_Length throws here. An offset range outside the resource throws in the
             // copy loop. In both cases nothing is cached.
-            byte[] strdat1 = new byte[RT_Length];
+            byte[] buffer = new byte[RT_Length];
             int index = 0;
             for (int i = RT_Start; i < RT_Start + RT_Length; i++)
               {
-                strdat1[index++] = (byte)strdat[i];
+                buffer[index++] = strdat[i];
               }
 
-            byte[] aBytes = new byte[RT_Length];
+            byte[] mask = new byte[RT_Length];
             // A seeded System.Random produces the same byte sequence for the same seed. Decoding
             // depends on that sequence matching the one used when the resource was written.
             Random rnd = new Random(RT_Key);
-            rnd.NextBytes(aBytes);
+            rnd.NextBytes(mask);
             for (int i = 0; i < RT_Length; i++)
               {
-                strdat1[i] ^= aBytes[i];
+                buffer[i] ^= mask[i];
               }
 
-            string aKeyValue = Encoding.Unicode.GetString(strdat1);
+            string text = Encoding.Unicode.GetString(buffer);
             // The cache is created on the first miss, inside the lock.
             if (dict == null)
               {
                 dict = new Dictionary<int, string>();
               }
-            dict.Add(RT_Key, aKeyValue);
-            return aKeyValue;
+            dict.Add(RT_Key, text);
+            return text;
           }
 
         }
@@ -148,9 +148,9 @@ namespace net.zaltaro.common.ui
             byte[] PublicKeyToken = assembly.GetName().GetPublicKeyToken();
             if ( (PublicKeyToken != null) && (PublicKeyToken.Length == 8) )
             {
-                int temp1 = BitConverter.ToInt32(PublicKeyToken, 0);
-                int temp2 = BitConverter.ToInt32(PublicKeyToken, 4);
-                RT_Start ^= (temp1 ^ temp2);
+                int low = BitConverter.ToInt32(PublicKeyToken, 0);
+                int high = BitConverter.ToInt32(PublicKeyToken, 4);
+                RT_Start ^= (low ^ high);
             }
             else
             {
@@ -161,28 +161,28 @@ namespace net.zaltaro.common.ui
 
 
 
-            byte[] strdat1 = new byte[RT_Length];
+            byte[] buffer = new byte[RT_Length];
             int index = 0;
             for (int i = RT_Start; i < RT_Start + RT_Length; i++)
               {
-                strdat1[index++] = (byte)strdat[i];
+                buffer[index++] = strdat[i];
               }
 
-            byte[] aBytes = new byte[RT_Length];
+            byte[] mask = new byte[RT_Length];
             Random rnd = new Random(RT_Key);
-            rnd.NextBytes(aBytes);
+            rnd.NextBytes(mask);
             for (int i = 0; i < RT_Length; i++)
               {
-                strdat1[i] ^= aBytes[i];
+                buffer[i] ^= mask[i];
               }
 
-            string aKeyValue = Encoding.Unicode.GetString(strdat1);
+            string text = Encoding.Unicode.GetString(buffer);
             if (dict == null)
               {
                 dict = new Dictionary<int, string>();
               }
-            dict.Add(RT_Key, aKeyValue);
-            return aKeyValue;
+            dict.Add(RT_Key, text);
+            return text;
           }
 
         }
@@ -230,37 +230,37 @@ namespace net.zaltaro.common.ui
             }
             else
             {
-              int temp1 = BitConverter.ToInt32(PublicKeyToken, 0);
-              int temp2 = BitConverter.ToInt32(PublicKeyToken, 4);
-              RT_Start ^= (temp1 ^ temp2);
+              int low = BitConverter.ToInt32(PublicKeyToken, 0);
+              int high = BitConverter.ToInt32(PublicKeyToken, 4);
+              RT_Start ^= (low ^ high);
             }
 
             int RT_Length = Length ^ 1787525081;
 
 
 
-            byte[] strdat1 = new byte[RT_Length];
+            byte[] buffer = new byte[RT_Length];
             int index = 0;
             for (int i = RT_Start; i < RT_Start + RT_Length; i++)
               {
-                strdat1[index++] = (byte)strdat[i];
+                buffer[index++] = strdat[i];
               }
 
-            byte[] aBytes = new byte[RT_Length];
+            byte[] mask = new byte[RT_Length];
             Random rnd = new Random(RT_Key);
-            rnd.NextBytes(aBytes);
+            rnd.NextBytes(mask);
             for (int i = 0; i < RT_Length; i++)
               {
-                strdat1[i] ^= aBytes[i];
+                buffer[i] ^= mask[i];
               }
 
-            string aKeyValue = Encoding.Unicode.GetString(strdat1);
+            string text = Encoding.Unicode.GetString(buffer);
             if (dict == null)
               {
                 dict = new Dictionary<int, string>();
               }
-            dict.Add(RT_Key, aKeyValue);
-            return aKeyValue;
+            dict.Add(RT_Key, text);
+            return text;
           }
 
         }
@@ -302,9 +302,9 @@ namespace net.zaltaro.common.ui
             byte[] PublicKeyToken = assembly.GetName().GetPublicKeyToken();
             if ( (PublicKeyToken != null) && (PublicKeyToken.Length == 8) )
             {
-                int temp1 = BitConverter.ToInt32(PublicKeyToken, 0);
-                int temp2 = BitConverter.ToInt32(PublicKeyToken, 4);
-                RT_Start ^= (temp1 ^ temp2);
+                int low = BitConverter.ToInt32(PublicKeyToken, 0);
+                int high = BitConverter.ToInt32(PublicKeyToken, 4);
+                RT_Start ^= (low ^ high);
             }
             else
             {
@@ -315,28 +315,28 @@ namespace net.zaltaro.common.ui
 
 
 
-            byte[] strdat1 = new byte[RT_Length];
+            byte[] buffer = new byte[RT_Length];
             int index = 0;
             for (int i = RT_Start; i < RT_Start + RT_Length; i++)
               {
-                strdat1[index++] = (byte)strdat[i];
+                buffer[index++] = strdat[i];
               }
 
-            byte[] aBytes = new byte[RT_Length];
+            byte[] mask = new byte[RT_Length];
             Random rnd = new Random(RT_Key);
-            rnd.NextBytes(aBytes);
+            rnd.NextBytes(mask);
             for (int i = 0; i < RT_Length; i++)
               {
-                strdat1[i] ^= aBytes[i];
+                buffer[i] ^= mask[i];
               }
 
-            string aKeyValue = Encoding.Unicode.GetString(strdat1);
+            string text = Encoding.Unicode.GetString(buffer);
             if (dict == null)
               {
                 dict = new Dictionary<int, string>();
               }
-            dict.Add(RT_Key, aKeyValue);
-            return aKeyValue;
+            dict.Add(RT_Key, text);
+            return text;
           }
 
         }
